@@ -2,6 +2,8 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using Plugin.Utility;
+using Facebook.MiniJSON;
 
 namespace Plugin
 {
@@ -1269,15 +1271,15 @@ namespace Plugin
 		//Si esta conectado el dispositivo.
 		private bool isConnectedNetworkAndType(out int type)
 		{
-			NetworkInfo networkInfo = Plugin.Utility.Connectivity.getActiveNetworkInfo();
+			NetworkInfo networkInfo = global::Plugin.Utility.Connectivity.getActiveNetworkInfo();
 			// Type 0 is used when no active network info exists. A later valid type reads as a
 			// change.
 			type = (networkInfo != null) ? networkInfo.getType() : 0;
-			return Plugin.Utility.Connectivity.isNetworkConnected();
+			return global::Plugin.Utility.Connectivity.isNetworkConnected();
 		}
 		private bool isConnectedNetwork()
 		{
-			return Plugin.Utility.Connectivity.isNetworkConnected();
+			return global::Plugin.Utility.Connectivity.isNetworkConnected();
 		}
 		//*************************** Implementation Methods ***************************
 	}

@@ -1,0 +1,8 @@
+using System;
+
+namespace Plugin {
+	public class AdvertisingEvent {
+		public Action<EventResult> CallbackResult;
+	}
+
+}

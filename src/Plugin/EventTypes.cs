@@ -1,0 +1,12 @@
+namespace Plugin {
+	public enum EventTypes {
+		FetchFailed,
+		FetchSuccess,
+		Failed,
+		Opened,
+		Skipped,
+		Finished,
+		Closed
+	}
+
+}

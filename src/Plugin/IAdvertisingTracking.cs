@@ -1,0 +1,7 @@
+namespace Plugin {
+	public interface IAdvertisingTracking : IAdvertising {
+		string TrackingCode { get; }
+		void InitializateTracking (Tracking tracking);
+	}
+
+}

@@ -1,0 +1,20 @@
+namespace Plugin {
+	/// <summary>
+	/// Plain C# singleton, created on first use.
+	/// </summary>
+	public class Singleton<T> where T : new() {
+
+		private static T m_instance;
+
+		public static T Instance {
+			get {
+				if (m_instance == null) {
+					m_instance = new T();
+				}
+				return m_instance;
+			}
+		}
+
+	}
+
+}

@@ -1,0 +1,10 @@
+namespace Plugin {
+	public class SupersonicWrapper {
+
+		public static void Traking () {
+			Supersonic.Agent.reportAppStarted ();
+		}
+
+	}
+
+}
