@@ -66,6 +66,11 @@ namespace UnityEngine
 		{
 			return base.GetHashCode();
 		}
+
+		public override string ToString()
+		{
+			return name + " (" + GetType().FullName + ")";
+		}
 	}
 
 	public class GameObject : Object
