@@ -564,7 +564,7 @@ namespace Plugin
 							   SingletonDontDestroy<AdvertisingAudienceNetwork>.Instance.EnabledInterstitial && 
 							   SingletonDontDestroy<AdvertisingAudienceNetwork>.Instance.isInitializer())
 							{
-								m_advertisingsInterstitial.Add(SingletonDontDestroy<AdvertisingAudienceNetwork>.Instance.Id, SingletonDontDestroy<AdvertisingAudienceNetwork>.Instance);
+								m_advertisingsInterstitial[SingletonDontDestroy<AdvertisingAudienceNetwork>.Instance.Id] = SingletonDontDestroy<AdvertisingAudienceNetwork>.Instance;
 							}
 						}
 					}
