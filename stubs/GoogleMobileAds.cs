@@ -85,10 +85,11 @@ namespace GoogleMobileAds.Api
 
 // Banners never open or close, and nobody clicks: those events exist for the callers to subscribe.
 #pragma warning disable 0067
-	public class BannerView
+	// What banners and interstitials share: the ad unit, the events and the load.
+	public class AdView
 	{
-		private readonly string adUnitId;
-		private bool destroyed;
+		protected readonly string adUnitId;
+		protected bool loaded;
 
 		public event EventHandler<EventArgs> OnAdLoaded;
 		public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
@@ -96,99 +97,36 @@ namespace GoogleMobileAds.Api
 		public event EventHandler<EventArgs> OnAdClosed;
 		public event EventHandler<EventArgs> OnAdLeavingApplication;
 
-		public BannerView(string adUnitId, AdSize size, AdPosition position)
+		protected AdView(string adUnitId, string created)
 		{
 			this.adUnitId = adUnitId;
-			Debug.Log("GoogleMobileAds: new BannerView(" + adUnitId + ", " + size + ", " + position + ")");
+			Debug.Log("GoogleMobileAds: new " + GetType().Name + "(" + adUnitId + created + ")");
+		}
+
+		protected void log(string call, string outcome = "")
+		{
+			Debug.Log("GoogleMobileAds: " + GetType().Name + "." + call + "(" + adUnitId + ")" + outcome);
 		}
 
 		public void LoadAd(AdRequest request)
 		{
-			if (destroyed) {
-				Debug.Log("GoogleMobileAds: BannerView.LoadAd(" + adUnitId + ") ignored: destroyed");
-				return;
+			loaded = Application.internetReachability != NetworkReachability.NotReachable;
+			log("LoadAd", (loaded ? " filled" : " failed: offline") + request.Describe());
+			if (loaded && OnAdLoaded != null) {
+				OnAdLoaded(this, EventArgs.Empty);
+			} else if (!loaded && OnAdFailedToLoad != null) {
+				OnAdFailedToLoad(this, new AdFailedToLoadEventArgs { Message = "Network Error" });
 			}
-			if (Application.internetReachability != NetworkReachability.NotReachable) {
-				Debug.Log("GoogleMobileAds: BannerView.LoadAd(" + adUnitId + ") filled" + request.Describe());
-				if (OnAdLoaded != null) {
-					OnAdLoaded(this, EventArgs.Empty);
-				}
-			} else {
-				Debug.Log("GoogleMobileAds: BannerView.LoadAd(" + adUnitId + ") failed: offline" + request.Describe());
-				if (OnAdFailedToLoad != null) {
-					OnAdFailedToLoad(this, new AdFailedToLoadEventArgs { Message = "Network Error" });
-				}
-			}
-		}
-
-		public void Show()
-		{
-			Debug.Log("GoogleMobileAds: BannerView.Show(" + adUnitId + ")");
-		}
-
-		public void Hide()
-		{
-			Debug.Log("GoogleMobileAds: BannerView.Hide(" + adUnitId + ")");
 		}
 
 		public void Destroy()
 		{
-			destroyed = true;
-			Debug.Log("GoogleMobileAds: BannerView.Destroy(" + adUnitId + ")");
-		}
-	}
-
-	public class InterstitialAd
-	{
-		private readonly string adUnitId;
-		private bool loaded;
-		private bool destroyed;
-
-		public event EventHandler<EventArgs> OnAdLoaded;
-		public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
-		public event EventHandler<EventArgs> OnAdOpening;
-		public event EventHandler<EventArgs> OnAdClosed;
-		public event EventHandler<EventArgs> OnAdLeavingApplication;
-
-		public InterstitialAd(string adUnitId)
-		{
-			this.adUnitId = adUnitId;
-			Debug.Log("GoogleMobileAds: new InterstitialAd(" + adUnitId + ")");
-		}
-
-		public void LoadAd(AdRequest request)
-		{
-			if (destroyed) {
-				Debug.Log("GoogleMobileAds: InterstitialAd.LoadAd(" + adUnitId + ") ignored: destroyed");
-				return;
-			}
-			loaded = Application.internetReachability != NetworkReachability.NotReachable;
-			if (loaded) {
-				Debug.Log("GoogleMobileAds: InterstitialAd.LoadAd(" + adUnitId + ") filled" + request.Describe());
-				if (OnAdLoaded != null) {
-					OnAdLoaded(this, EventArgs.Empty);
-				}
-			} else {
-				Debug.Log("GoogleMobileAds: InterstitialAd.LoadAd(" + adUnitId + ") failed: offline" + request.Describe());
-				if (OnAdFailedToLoad != null) {
-					OnAdFailedToLoad(this, new AdFailedToLoadEventArgs { Message = "Network Error" });
-				}
-			}
-		}
-
-		public bool IsLoaded()
-		{
-			return loaded;
-		}
-
-		public void Show()
-		{
-			if (!loaded) {
-				Debug.Log("GoogleMobileAds: InterstitialAd.Show(" + adUnitId + ") not loaded: nothing shown");
-				return;
-			}
 			loaded = false;
-			Debug.Log("GoogleMobileAds: InterstitialAd.Show(" + adUnitId + ") opened; the viewer closed it");
+			log("Destroy");
+		}
+
+		protected void openAndClose()
+		{
 			if (OnAdOpening != null) {
 				OnAdOpening(this, EventArgs.Empty);
 			}
@@ -196,13 +134,45 @@ namespace GoogleMobileAds.Api
 				OnAdClosed(this, EventArgs.Empty);
 			}
 		}
-
-		public void Destroy()
-		{
-			destroyed = true;
-			loaded = false;
-			Debug.Log("GoogleMobileAds: InterstitialAd.Destroy(" + adUnitId + ")");
-		}
 	}
 #pragma warning restore 0067
+
+	public class BannerView : AdView
+	{
+		public BannerView(string adUnitId, AdSize size, AdPosition position) : base(adUnitId, ", " + size + ", " + position)
+		{
+		}
+
+		public void Show()
+		{
+			log("Show");
+		}
+
+		public void Hide()
+		{
+			log("Hide");
+		}
+	}
+
+	public class InterstitialAd : AdView
+	{
+		public InterstitialAd(string adUnitId) : base(adUnitId, "")
+		{
+		}
+
+		public bool IsLoaded()
+		{
+			return loaded;
+		}
+
+		// The viewer closes it at once.
+		public void Show()
+		{
+			if (loaded) {
+				loaded = false;
+				log("Show", " opened; the viewer closed it");
+				openAndClose();
+			}
+		}
+	}
 }
