@@ -258,9 +258,10 @@ namespace UnityEngine
 			{
 				foreach (GameObject gameObject in GameObject.s_objects)
 				{
-					if (gameObject.activeSelf && gameObject.tag == "MainCamera" && gameObject.GetComponent<Camera>() != null)
+					Camera camera = gameObject.GetComponent<Camera>();
+					if (gameObject.activeSelf && gameObject.tag == "MainCamera" && camera != null)
 					{
-						return gameObject.GetComponent<Camera>();
+						return camera;
 					}
 				}
 				return null;
