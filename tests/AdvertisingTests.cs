@@ -122,6 +122,7 @@ public class AdvertisingTests : Scene
 		net(NetworkReachability.ReachableViaLocalAreaNetwork);
 		Host.Run(0.1f);
 		Assert.Equal(1, connected);
+		Assert.NotNull(a.getAdvertising(Advertising.ADMOBILE));
 		Assert.True(a.isAvailableInterstitial(3) && a.isAvailableInterstitial(6) && a.isAvailableInterstitial(1));
 		Assert.Contains("GET /priority?version=2 -> 200", logged);
 	}
@@ -156,26 +157,27 @@ public class AdvertisingTests : Scene
 		Assert.Contains("EventTypes.Closed        id(6)", logged);
 	}
 
-	// Job 4: the first connect starts a second start interstitial.
+	// Job 4
 	[Fact]
 	public void StartAndExitInterstitialsComeFromTheType1List()
 	{
 		Advertising a = ads(x => x.showInterstitialInStart = true, "{'PRIORIDAD':[{'PRIORIDAD':'3','ES':'6'}]}");
 		Host.Run(0.2f);
-		Assert.Equal("6 6", shows());
+		Assert.Equal("6", shows());
 		a.ShowInterstitialOut(listen());
 		Host.Run(0.1f);
-		Assert.Equal("6 6 6", shows());
+		Assert.Equal("6 6", shows());
 		Assert.Equal("Opened Skipped Closed", events);
 	}
 
 	// Job 5
 	[Theory]
-	[InlineData(true)]
-	[InlineData(false)]
-	public void InterstitialThenQuit(bool online)
+	[InlineData("6", true, "6")]
+	[InlineData("6", false, "")]
+	[InlineData("2", true, "")]
+	public void InterstitialThenQuit(string list, bool online, string shown)
 	{
-		ads(null, "{'PRIORIDAD':[{'ES':'6'}]}");
+		ads(null, "{'PRIORIDAD':[{'ES':'" + list + "'}]}");
 		Test t = test();
 		if (!online)
 			net(NetworkReachability.NotReachable);
@@ -183,7 +185,7 @@ public class AdvertisingTests : Scene
 		Assert.Equal(!online, Application.isQuitting);
 		Host.Run(1);
 		Assert.True(Application.isQuitting);
-		Assert.Equal(online ? "6" : "", shows());
+		Assert.Equal(shown, shows());
 	}
 
 	// Job 6
@@ -366,18 +368,20 @@ public class AdvertisingTests : Scene
 		Assert.Equal(requests, count("GET /priority"));
 	}
 
+	// The web service answering 404, not reached (0), or not used.
 	[Theory]
-	[InlineData(true, 404)]
-	[InlineData(false, 0)]
-	public void FailedRequestLogsItsCodeAndShowsKeepWaiting(bool listening, int code)
+	[InlineData("404")]
+	[InlineData("0")]
+	[InlineData("off")]
+	public void ShowsGoOnWithTheDefaultsWhenTheRequestFailsOrIsOff(string code)
 	{
 		string url = "http://127.0.0.1:" + freePort();
-		using HttpListener server = listening ? serve("{}", out url) : null;
-		Advertising a = ads(x => x.frequencyInterstitial = 1, url: listening ? url + "/missing" : url);
+		using HttpListener server = code == "404" ? serve("{}", out url) : null;
+		Advertising a = ads(x => { x.frequencyInterstitial = 1; x.useWebService = code != "off"; }, url: code == "404" ? url + "/missing" : url);
 		a.ShowInterstitialPriority(listen());
 		Host.Run(0.2f);
-		Assert.Contains("Advertising Request http web service error : " + code, logged);
-		Assert.Equal("", events);
+		Assert.Equal(code != "off", logged.Contains("Advertising Request http web service error : " + code));
+		Assert.Equal("Opened Skipped Closed", events);
 	}
 
 	[Theory]
@@ -459,6 +463,25 @@ public class AdvertisingTests : Scene
 		Assert.False(a.ShowVideo(listener, Advertising.VUNGLE));
 		Assert.Equal("FetchSuccess Finished Finished", events);
 		Assert.Contains("UnityAds: Show(NameZone, pause True)", logged);
+	}
+
+	// A later Failed, here a show of StartApp with no ad, must not show another.
+	[Fact]
+	public void PriorityInterstitialEndsWithTheAdItShows()
+	{
+		Advertising a = ads(x =>
+		{
+			x.priorityInterstital = new[] { 6, 3 };
+			x.frequencyInterstitial = 1;
+			x.enableRotationInterstitial = false;
+		});
+		a.GetComponent<AdvertisingStartApp>().disabledAutomaticFetchInterstitial = true;
+		a.ShowInterstitialPriority(listen());
+		Host.Run(0.1f);
+		a.ShowInterstitial(null, Advertising.STARTAPP);
+		Host.Run(0.1f);
+		Assert.Equal("6", shows());
+		Assert.Equal("Opened Skipped Closed", events);
 	}
 
 	[Fact]

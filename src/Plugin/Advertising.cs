@@ -19,8 +19,8 @@ namespace Plugin
 			CallbackResult = (EventResult e)=>
 			{
 				// This listener drives the priority routines: FetchSuccess and Failed only flip
-				// the flags the show coroutine waits on, and the other events are forwarded to the
-				// caller's m_eventShowInterstitial.
+				// the flags the show coroutine waits on. Skipped, Finished and Closed also end its
+				// wait, and they and Opened are forwarded to the caller's m_eventShowInterstitial.
 				switch(e.EventType)
 				{
 				case EventTypes.FetchSuccess:
@@ -40,18 +40,21 @@ namespace Plugin
 					}
 					break;
 				case EventTypes.Skipped:
+					SingletonDontDestroy<Advertising>.Instance.m_closeInterstitial = true;
 					if(SingletonDontDestroy<Advertising>.Instance.m_eventShowInterstitial != null && SingletonDontDestroy<Advertising>.Instance.m_eventShowInterstitial.CallbackResult != null)
 					{
 						SingletonDontDestroy<Advertising>.Instance.m_eventShowInterstitial.CallbackResult(new EventResult(EventTypes.Skipped, e.Advertising));
 					}
 					break;
 				case EventTypes.Finished:
+					SingletonDontDestroy<Advertising>.Instance.m_closeInterstitial = true;
 					if(SingletonDontDestroy<Advertising>.Instance.m_eventShowInterstitial != null && SingletonDontDestroy<Advertising>.Instance.m_eventShowInterstitial.CallbackResult != null)
 					{
 						SingletonDontDestroy<Advertising>.Instance.m_eventShowInterstitial.CallbackResult(new EventResult(EventTypes.Finished, e.Advertising));
 					}
 					break;
 				case EventTypes.Closed:
+					SingletonDontDestroy<Advertising>.Instance.m_closeInterstitial = true;
 					if(SingletonDontDestroy<Advertising>.Instance.m_eventShowInterstitial != null && SingletonDontDestroy<Advertising>.Instance.m_eventShowInterstitial.CallbackResult != null)
 					{
 						SingletonDontDestroy<Advertising>.Instance.m_eventShowInterstitial.CallbackResult(new EventResult(EventTypes.Closed, e.Advertising));
@@ -316,8 +319,8 @@ namespace Plugin
 		}
 		private bool m_cancel = false;
 		/// <summary>
-		/// Set by RequestPrioritySucces whatever the outcome. Every interstitial show waits on it,
-		/// so a request that never returns a success leaves shows blocked.
+		/// Set once the priority request answers, whatever the outcome. Every interstitial show
+		/// waits on it while useWebService is on.
 		/// </summary>
 		private bool m_waitWebService = false;
 		/// <summary>
@@ -326,6 +329,7 @@ namespace Plugin
 		/// </summary>
 		private bool m_fethInterstitial = false;
 		private bool m_nextInterstitial = false;
+		private bool m_closeInterstitial = false;
 		/// <summary>
 		/// True only while a show routine is parked in WaitFetchInterstitial. CancelInterstitial
 		/// acts only during that window.
@@ -374,17 +378,17 @@ namespace Plugin
 			IAdvertising[] advertisings = GetComponents<IAdvertising>();
 			foreach(IAdvertising advertising in advertisings)
 			{
-				// The call is skipped for components already initialized. The second check then
-				// fails for them too, so on later calls they are left out of m_advertisings.
+				// The call is skipped for components already initialized; they are filed again all
+				// the same.
 				if(advertising.Actived && !advertising.isInitializer())
 				{
 					// Every network is given the priority listener. This is what routes its
 					// FetchSuccess and Failed events into the interstitial flags.
 					advertising.Initializate(EventInterstitialPriority);
-					if(advertising.Actived && advertising.isInitializer())
-					{
-						m_advertisings.Add(advertising.Id, advertising);
-					}
+				}
+				if(advertising.Actived && advertising.isInitializer())
+				{
+					m_advertisings.Add(advertising.Id, advertising);
 				}
 			}
 			//Advertising Interstitial Dictionary
@@ -448,16 +452,16 @@ namespace Plugin
 			}
 			//Test
 
-			//Marca el servicio como inicializado.
-			m_initializate = true;
-
 			//Muestra un Interstitial de inicio.
-			if(showInterstitialInStart)
+			if(showInterstitialInStart && !m_initializate)
 			{
-				// Runs the start interstitial using the type 1 list. The coroutine waits for the
-				// web service and for a first fetch.
+				// Runs the start interstitial once, using the type 1 list. The coroutine waits for
+				// the web service and for a first fetch.
 				ShowInterstitialIn();
 			}
+
+			//Marca el servicio como inicializado.
+			m_initializate = true;
 		}
 		
 		/// <summary>
@@ -547,7 +551,7 @@ namespace Plugin
 									// 2}.
 									tracking.force = (value.Length == 1) ? (((value == "1") ? true : false)) : false;
 									if(value.Length > 1)
-										tracking.values = Array.ConvertAll(value.Split(','), (s) => float.Parse(s));
+										tracking.values = Array.ConvertAll(value.Split(','), (s) => float.Parse(s, System.Globalization.CultureInfo.InvariantCulture));
 									advertising.Value.Actived = true;
 									advertising.Value.InitializateTracking(tracking);
 								}
@@ -589,11 +593,12 @@ namespace Plugin
 		}
 		
 		/// <summary>
-		/// Does not set m_waitWebService, so shows stay parked until a later success.
+		/// Releases the waiting shows with the default settings; a reconnect asks again.
 		/// </summary>
 		protected void RequestPriorityFailed(int code)
 		{
 			Debug.Log("Advertising Request http web service error : "+ code);
+			m_waitWebService = true;
 		}
 
 
@@ -710,6 +715,7 @@ namespace Plugin
 							}
 							//Imprime Interstitial
 							Debug.Log("RoutineShowInterstital::ShowInterstitial() >> " + list[index]);
+							m_nextInterstitial = m_closeInterstitial = false;
 							ShowInterstitial(listener, list[index]);
 						}
 						//Solicita el Interstitial.
@@ -730,18 +736,25 @@ namespace Plugin
 					}
 					//Espera a que se llame el call back de cerrado del interstitial para siguiente interstitial.
 					yield return StartCoroutine(WaitNextInterstitial());
+					// A shown ad that ended leaves nothing more to show.
+					if(m_closeInterstitial)
+					yield break;
 				}
 				//Si no hay ninguna imprecion de interstitial.
 				if(m_eventShowInterstitial != null && m_eventShowInterstitial.CallbackResult != null)
 				{
 					m_eventShowInterstitial.CallbackResult(new EventResult(EventTypes.Failed, null));
 				}
+				if(listener == EventInterstitialOutAndQuit)
+				{
+					Application.Quit();
+				}
 			}
 		}
 
 		private IEnumerator WaitWebService()
 		{
-			while(!m_waitWebService)
+			while(useWebService && !m_waitWebService)
 			{
 				yield return 0;
 			}
@@ -749,7 +762,7 @@ namespace Plugin
 		
 		private IEnumerator WaitNextInterstitial()
 		{
-			while(!m_nextInterstitial)
+			while(!m_nextInterstitial && !m_closeInterstitial)
 			{
 				yield return 0;
 			}
