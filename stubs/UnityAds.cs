@@ -1,5 +1,6 @@
-// Stand-in for the Unity Ads SDK (ad services can't be had here): zones are ready once initialized while the device is online.
+// Stand-in for the Unity Ads SDK (ad services can't be had here): zones are ready once initialized while the device is online, unless listed as unfilled.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine.Advertisements
 {
@@ -19,6 +20,8 @@ namespace UnityEngine.Advertisements
 	public static class Advertisement
 	{
 		private static bool initialized;
+		// Stand-in only: zones a test leaves without an ad.
+		public static List<string> unfilledZones = new List<string>();
 
 		public static bool allowPrecache { get; set; }
 
@@ -41,7 +44,7 @@ namespace UnityEngine.Advertisements
 
 		public static bool isReady(string zoneId = null)
 		{
-			return initialized && Application.internetReachability != NetworkReachability.NotReachable;
+			return initialized && Application.internetReachability != NetworkReachability.NotReachable && !unfilledZones.Contains(zoneId);
 		}
 
 		public static void Show(string zoneId, ShowOptions options)

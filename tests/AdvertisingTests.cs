@@ -261,6 +261,11 @@ public class AdvertisingTests : Scene
 		Assert.Equal(0, UnityPlayerResizable.PaddingPxBottom);
 		t.ShowOrHideBannerAdMobile();
 		Assert.Equal(50, UnityPlayerResizable.PaddingPxBottom);
+		a.ShowBanner(Advertising.ADMOBILE);
+		Assert.True(a.isShowBanner(Advertising.ADMOBILE));
+		Host.send(a.GetComponent<AdvertisingAdMobile>(), "AdFailedToLoadBanner", null, new GoogleMobileAds.Api.AdFailedToLoadEventArgs());
+		a.HideBanner(Advertising.ADMOBILE);
+		Assert.Equal(0, UnityPlayerResizable.PaddingPxBottom);
 	}
 
 	// Job 10
@@ -463,6 +468,18 @@ public class AdvertisingTests : Scene
 		Assert.False(a.ShowVideo(listener, Advertising.VUNGLE));
 		Assert.Equal("FetchSuccess Finished Finished", events);
 		Assert.Contains("UnityAds: Show(NameZone, pause True)", logged);
+	}
+
+	// The interstitial zone or the rewarded video zone without an ad.
+	[Theory]
+	[InlineData("NameZone", true)]
+	[InlineData("rewarded", false)]
+	public void UnityAdsVideoAsksItsOwnZone(string unfilled, bool shown)
+	{
+		Advertising a = ads(x => x.GetComponent<AdvertisingUnityAds>().UnityAdsRewardedVideoZone = "rewarded");
+		UnityEngine.Advertisements.Advertisement.unfilledZones.Add(unfilled);
+		Assert.Equal(shown, a.ShowVideo(listen(), Advertising.UNITYADS));
+		Assert.Equal(shown ? "Finished" : "Failed", events);
 	}
 
 	// A later Failed, here a show of StartApp with no ad, must not show another.

@@ -35,6 +35,7 @@ public abstract class Scene : IDisposable
 		typeof(FB).GetField("initialized", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 		FB.LogOut();
 		FB.LikedPages.Clear();
+		UnityEngine.Advertisements.Advertisement.unfilledZones.Clear();
 		FlurryAgent.hits.Clear();
 		Tracker.hits.Clear();
 		Supersonic.Agent.appStartedReports = 0;

@@ -264,7 +264,7 @@ namespace Plugin
 				}
 				return true;
 			}
-			catch(Exception exception) { }
+			catch(Exception exception) { Debug.LogException(exception); }
 			m_banner = null;
 			return false;
 		}
@@ -295,7 +295,7 @@ namespace Plugin
 				case BannerPosition.Top:
 				case BannerPosition.TopLeft:
 				case BannerPosition.TopRight:
-					UnityPlayerResizable.setPaddingDp( UnityPlayerResizable.PaddingDpLeft, getHeightBanner(), UnityPlayerResizable.PaddingDpRight, UnityPlayerResizable.PaddingPxBottom );
+					UnityPlayerResizable.setPaddingDp( UnityPlayerResizable.PaddingDpLeft, getHeightBanner(), UnityPlayerResizable.PaddingDpRight, UnityPlayerResizable.PaddingDpBottom );
 					break;
 				}
 			}
@@ -310,7 +310,7 @@ namespace Plugin
 				case BannerPosition.Top:
 				case BannerPosition.TopLeft:
 				case BannerPosition.TopRight:
-					UnityPlayerResizable.setPaddingDp( UnityPlayerResizable.PaddingDpLeft, 0, UnityPlayerResizable.PaddingDpRight, UnityPlayerResizable.PaddingPxBottom );
+					UnityPlayerResizable.setPaddingDp( UnityPlayerResizable.PaddingDpLeft, 0, UnityPlayerResizable.PaddingDpRight, UnityPlayerResizable.PaddingDpBottom );
 					break;
 				}
 			}
@@ -325,15 +325,15 @@ namespace Plugin
 				updateOverlap();
 				return true;
 			}
-			// A failed show also clears the shown flag, so padding state follows what is really on
-			// screen.
-			m_showBanner = false;
+			// A failed show keeps the shown flag only for a banner still on screen, so padding state
+			// follows what is really on screen.
+			m_showBanner = (m_banner != null && m_showBanner);
 			return false;
 		}
 
 		public void HideBanner()
 		{
-			if(m_banner != null && m_showBanner && isAvailableBanner())
+			if(m_banner != null && m_showBanner)
 			{
 				m_banner.Hide();
 				m_showBanner = false;

@@ -160,8 +160,7 @@ namespace Plugin {
 
 			if (isAvailableVideo ()) {
 
-				// Shown in the rewarded zone, but readiness is checked in isAvailableVideo against
-				// UnityAdsZone.
+				// Shown in the rewarded zone, whose readiness isAvailableVideo checks.
 				Advertisement.Show (UnityAdsRewardedVideoZone, new ShowOptions { pause = false, resultCallback = result => {
 
 						if (m_eventVideo != null && m_eventVideo.CallbackResult!=null) {
@@ -207,7 +206,7 @@ namespace Plugin {
 		}
 		
 		public bool isAvailableVideo () {
-			return m_initializer && Advertisement.isInitialized && Advertisement.isReady (UnityAdsZone);
+			return m_initializer && Advertisement.isInitialized && Advertisement.isReady (UnityAdsRewardedVideoZone);
 		}
 
 	}

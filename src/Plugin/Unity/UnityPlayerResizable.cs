@@ -31,6 +31,10 @@ namespace Plugin.Unity {
 			get { return m_right; }
 		}
 
+		public static int PaddingDpBottom {
+			get { return m_bottom; }
+		}
+
 		public static int PaddingPxBottom {
 			get { return (int)(m_bottom * Screen.dpi / 160); }
 		}
