@@ -1,4 +1,4 @@
-// Stand-in for the Facebook SDK for Unity (sign-in is not rebuilt here): login works while online, and /me/likes answers from the pages the player liked.
+// Stand-in for the Facebook SDK for Unity (sign-in is not rebuilt here): login works while online and grants the permissions asked, and /me/likes (with user_likes granted) answers the first 25 pages the player liked, /me/likes/ID that page if liked.
 using System;
 using System.Collections.Generic;
 using System.Text.Json;
@@ -41,6 +41,7 @@ namespace Facebook.Unity
 
 		private static bool initialized;
 		private static bool loggedIn;
+		private static List<string> permissionsGranted = new List<string>();
 
 		// The viewer never cancels, so only Error and RawResult carry the outcome.
 		private class Result : ILoginResult, IGraphResult
@@ -98,6 +99,7 @@ namespace Facebook.Unity
 				result.Error = "network unreachable";
 			} else {
 				loggedIn = true;
+				permissionsGranted.AddRange(permissions);
 				result.RawResult = JsonSerializer.Serialize(new Dictionary<string, string> {
 					{ "granted_permissions", granted },
 					{ "access_token", Guid.NewGuid().ToString("N") }
@@ -112,22 +114,26 @@ namespace Facebook.Unity
 		public static void LogOut()
 		{
 			loggedIn = false;
+			permissionsGranted.Clear();
 			Debug.Log("Facebook: FB.LogOut()");
 		}
 
 		public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback)
 		{
 			Result result = new Result();
-			if (query != "/me/likes" || method != HttpMethod.GET) {
+			if (!query.StartsWith("/me/likes") || method != HttpMethod.GET) {
 				result.Error = "unsupported";
 			} else if (!loggedIn) {
 				result.Error = "not logged in";
+			} else if (!permissionsGranted.Contains("user_likes")) {
+				result.Error = "user_likes not granted";
 			} else if (Application.internetReachability == NetworkReachability.NotReachable) {
 				result.Error = "network unreachable";
 			} else {
 				List<Dictionary<string, string>> data = new List<Dictionary<string, string>>();
 				foreach (string pageId in LikedPages) {
-					data.Add(new Dictionary<string, string> { { "id", pageId } });
+					if (data.Count < 25 && (query == "/me/likes" || query == "/me/likes/" + pageId))
+						data.Add(new Dictionary<string, string> { { "id", pageId } });
 				}
 				result.RawResult = JsonSerializer.Serialize(new Dictionary<string, object> { { "data", data } });
 			}

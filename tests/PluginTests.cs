@@ -182,12 +182,12 @@ public class PluginTests : Scene
 		SocialFacebook s = social(true);
 		Assert.True(s.isInitializer());
 		Assert.True(s.isLogin());
-		Assert.Contains("FB.LogInWithPublishPermissions(publish_actions) signed in", logged);
+		Assert.Contains("FB.LogInWithReadPermissions(public_profile,email,user_friends,user_likes) signed in", logged);
 		s.Logout();
 		Assert.False(s.isLogin());
 		List<bool> got = new List<bool>();
 		s.LoginForPublish(got.Add);
-		Assert.Contains("FB.LogInWithReadPermissions(public_profile,email,user_friends,user_likes) signed in", logged);
+		Assert.Contains("FB.LogInWithPublishPermissions(publish_actions) signed in", logged);
 		s.Login(got.Add);
 		Assert.Equal(new[] { true, true }, got);
 		Assert.True(s.isLogin());
@@ -242,10 +242,12 @@ public class PluginTests : Scene
 	public void Job14_FacebookPageLike()
 	{
 		SocialFacebook s = social();
-		s.LoginForPublish(null);
+		s.Login(null);
 		List<bool> got = new List<bool>();
 		s.OpenLikePage(got.Add);
 		Assert.Contains("OpenURL(fb://page/" + PAGE + ")\nApplication.OpenURL(https://www.facebook.com/examplegame)", logged);
+		for (int i = 0; i < 30; i++)
+			FB.LikedPages.Add("page" + i);
 		FB.LikedPages.Add(PAGE);
 		Host.sendAll("OnApplicationFocus", true);
 		s.isLikePage(got.Add);
@@ -253,10 +255,10 @@ public class PluginTests : Scene
 	}
 
 	[Fact]
-	public void LikePage_CheckedAgainOnEachFocusGain()
+	public void LikePage_CheckedOnTheFirstFocusGainOnly()
 	{
 		SocialFacebook s = social();
-		s.LoginForPublish(null);
+		s.Login(null);
 		List<bool> got = new List<bool>();
 		s.OpenLikePage(got.Add);
 		Host.sendAll("OnApplicationPause", true);
@@ -265,8 +267,7 @@ public class PluginTests : Scene
 		Host.sendAll("OnApplicationFocus", true);
 		FB.LikedPages.Add(PAGE);
 		Host.sendAll("OnApplicationFocus", true);
-		Host.sendAll("OnApplicationFocus", true);
-		Assert.Equal(new[] { false, true, true }, got);
+		Assert.Equal(new[] { false }, got);
 	}
 
 	[Fact]

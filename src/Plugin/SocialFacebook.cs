@@ -120,7 +120,7 @@ namespace Plugin {
 				m_loginCallback = callback;
 				// Only one login callback is kept; a second Login before the result replaces the
 				// first.
-				FB.LogInWithPublishPermissions(new List<string>() { "publish_actions" },LoginResult);
+				FB.LogInWithReadPermissions(new List<string>() { "public_profile", "email", "user_friends", "user_likes" },LoginResult);
 
 			}
 
@@ -134,7 +134,7 @@ namespace Plugin {
 
 				m_loginCallback = callback;
 
-				FB.LogInWithReadPermissions(new List<string>() { "public_profile", "email", "user_friends", "user_likes" },LoginResult);
+				FB.LogInWithPublishPermissions(new List<string>() { "publish_actions" },LoginResult);
 
 			}
 
@@ -218,9 +218,9 @@ namespace Plugin {
 
 		public void isLikePage (Action<bool> callback) {
 			m_chekLikePageCallback = callback;
-			// Needs the user_likes permission, which is requested by LoginForPublish and not by
-			// Login.
-			FB.API ("/me/likes",HttpMethod.GET,resultIsLikePage);
+			// Needs the user_likes permission, which is requested by Login and not by
+			// LoginForPublish. Asks for this page alone, so no paging of the likes can hide it.
+			FB.API ("/me/likes/"+pageId,HttpMethod.GET,resultIsLikePage);
 		}
 		
 		protected void resultIsLikePage (IGraphResult result) {
@@ -333,8 +333,9 @@ namespace Plugin {
 			if(focusStatus){
 				m_leftApp = false;
 				if(m_likePageCallback != null){
-					// Repeats on every focus gain, since m_likePageCallback is never cleared.
+					// Checks once, on the first focus gain after OpenLikePage.
 					isLikePage (m_likePageCallback);
+					m_likePageCallback = null;
 				}
 			}
 		}
