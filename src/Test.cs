@@ -86,52 +86,52 @@ public class Test : MonoBehaviour {
 	public void ShowInterestinal()
 	{
         // Advertising picks the network by its priority order; no network is named here.
-        SingletonDontDestroy<Advertising>.Instance.ShowInterstitialPriority(EventInterstitinal);
+        Advertising.Instance.ShowInterstitialPriority(EventInterstitinal);
 	}
 
     public void ShowInterestinalAdModile()
     {
-        SingletonDontDestroy<Advertising>.Instance.ShowInterstitial(EventInterstitinal, Advertising.ADMOBILE);
+        Advertising.Instance.ShowInterstitial(EventInterstitinal, Advertising.ADMOBILE);
     }
 
     public void ShowInterestinalHeyzap()
     {
-        SingletonDontDestroy<Advertising>.Instance.ShowInterstitial(EventInterstitinal, Advertising.HEYZAP);
+        Advertising.Instance.ShowInterstitial(EventInterstitinal, Advertising.HEYZAP);
     }
 
     public void ShowVideoHeyzap()
     {
-        SingletonDontDestroy<Advertising>.Instance.ShowVideo(EventInterstitinal, Advertising.HEYZAP);
+        Advertising.Instance.ShowVideo(EventInterstitinal, Advertising.HEYZAP);
     }
 
     public void ShowVideoAdColony()
     {
-        SingletonDontDestroy<Advertising>.Instance.ShowVideo(EventInterstitinal, Advertising.ADCOLONY);
+        Advertising.Instance.ShowVideo(EventInterstitinal, Advertising.ADCOLONY);
     }
 
     public void ShowInterestinalUntityAds()
     {
-        SingletonDontDestroy<Advertising>.Instance.ShowInterstitial(EventInterstitinal, Advertising.UNITYADS);
+        Advertising.Instance.ShowInterstitial(EventInterstitinal, Advertising.UNITYADS);
     }
 
     public void ShowInterestinalAppLovin()
     {
-        SingletonDontDestroy<Advertising>.Instance.ShowInterstitial(EventInterstitinal, Advertising.APPLOVIN);
+        Advertising.Instance.ShowInterstitial(EventInterstitinal, Advertising.APPLOVIN);
     }
 
     public void ShowVideoAppLovin()
     {
-        SingletonDontDestroy<Advertising>.Instance.ShowVideo(EventInterstitinal, Advertising.APPLOVIN);
+        Advertising.Instance.ShowVideo(EventInterstitinal, Advertising.APPLOVIN);
     }
 
     public void ShowInterestinalStartApp()
     {
-        SingletonDontDestroy<Advertising>.Instance.ShowInterstitial(EventInterstitinal, Advertising.STARTAPP);
+        Advertising.Instance.ShowInterstitial(EventInterstitinal, Advertising.STARTAPP);
     }
 
     public void ShowInterestinalFacebook()
     {
-        SingletonDontDestroy<Advertising>.Instance.ShowInterstitial(EventInterstitinal, Advertising.FACEBOOK);
+        Advertising.Instance.ShowInterstitial(EventInterstitinal, Advertising.FACEBOOK);
     }
 
     public void ShowInterestinalVungle()
@@ -144,19 +144,19 @@ public class Test : MonoBehaviour {
 
     public void ShowOfferwall()
     {
-        SingletonDontDestroy<Advertising>.Instance.ShowInterstitial(EventInterstitinal, Advertising.OFFERWALL);
+        Advertising.Instance.ShowInterstitial(EventInterstitinal, Advertising.OFFERWALL);
     }
 
 	public void ShowInterstitalAndQuit() 
 	{
 		// No handler is passed, so this class writes nothing to the log for this ad.
-		SingletonDontDestroy<Advertising>.Instance.ShowInterstitialOutAndQuit(null);
+		Advertising.Instance.ShowInterstitialOutAndQuit(null);
 	}
 
 	public void ShowVideo() 
 	{
         // No handler is passed here either, so this class logs none of these events.
-        SingletonDontDestroy<Advertising>.Instance.ShowVideoPriority(null);
+        Advertising.Instance.ShowVideoPriority(null);
 	}
 
 	public void ShowCharboost()
@@ -173,7 +173,7 @@ public class Test : MonoBehaviour {
         Advertising.OnNetworkConnected += () =>
         {
             // Конфигурирование баннера
-            if (!SingletonDontDestroy<Advertising>.Instance.ConfigurateBanner(Advertising.ADMOBILE,EventBanners))
+            if (!Advertising.Instance.ConfigurateBanner(Advertising.ADMOBILE,EventBanners))
             {
                 Debug.Log("Error ConfigurateBanner AdMobile");
                 return;
@@ -188,12 +188,12 @@ public class Test : MonoBehaviour {
     public void ShowOrHideBannerAdMobile() 
     {
         // Если конфигуратион прошел успешно то можно обращаться баннеру
-		if (SingletonDontDestroy<Advertising>.Instance.isConfigurateBanner(Advertising.ADMOBILE))
+		if (Advertising.Instance.isConfigurateBanner(Advertising.ADMOBILE))
         {
-            if (SingletonDontDestroy<Advertising>.Instance.isShowBanner(Advertising.ADMOBILE))
-                SingletonDontDestroy<Advertising>.Instance.HideBanner(Advertising.ADMOBILE);
+            if (Advertising.Instance.isShowBanner(Advertising.ADMOBILE))
+                Advertising.Instance.HideBanner(Advertising.ADMOBILE);
             else
-                SingletonDontDestroy<Advertising>.Instance.ShowBanner(Advertising.ADMOBILE);           
+                Advertising.Instance.ShowBanner(Advertising.ADMOBILE);           
         }
     }
 }

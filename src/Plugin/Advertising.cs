@@ -26,38 +26,38 @@ namespace Plugin
 				case EventTypes.FetchSuccess:
 					// FetchSuccess releases WaitFetchInterstitial. Until some network reports a
 					// fetch, RoutineShowInterstital stays parked there.
-					SingletonDontDestroy<Advertising>.Instance.FethInterstitial();
+					Instance.FethInterstitial();
 					break;
 				case EventTypes.Failed:
 					// Failed releases WaitNextInterstitial, so the loop moves on to the next Id in
 					// the priority list.
-					SingletonDontDestroy<Advertising>.Instance.NextInterstitial();
+					Instance.NextInterstitial();
 					break;
 				case EventTypes.Opened:
-					if(SingletonDontDestroy<Advertising>.Instance.m_eventShowInterstitial != null  && SingletonDontDestroy<Advertising>.Instance.m_eventShowInterstitial.CallbackResult != null)
+					if(Instance.m_eventShowInterstitial != null  && Instance.m_eventShowInterstitial.CallbackResult != null)
 					{
-						SingletonDontDestroy<Advertising>.Instance.m_eventShowInterstitial.CallbackResult(new EventResult(EventTypes.Opened, e.Advertising));
+						Instance.m_eventShowInterstitial.CallbackResult(new EventResult(EventTypes.Opened, e.Advertising));
 					}
 					break;
 				case EventTypes.Skipped:
-					SingletonDontDestroy<Advertising>.Instance.m_closeInterstitial = true;
-					if(SingletonDontDestroy<Advertising>.Instance.m_eventShowInterstitial != null && SingletonDontDestroy<Advertising>.Instance.m_eventShowInterstitial.CallbackResult != null)
+					Instance.m_closeInterstitial = true;
+					if(Instance.m_eventShowInterstitial != null && Instance.m_eventShowInterstitial.CallbackResult != null)
 					{
-						SingletonDontDestroy<Advertising>.Instance.m_eventShowInterstitial.CallbackResult(new EventResult(EventTypes.Skipped, e.Advertising));
+						Instance.m_eventShowInterstitial.CallbackResult(new EventResult(EventTypes.Skipped, e.Advertising));
 					}
 					break;
 				case EventTypes.Finished:
-					SingletonDontDestroy<Advertising>.Instance.m_closeInterstitial = true;
-					if(SingletonDontDestroy<Advertising>.Instance.m_eventShowInterstitial != null && SingletonDontDestroy<Advertising>.Instance.m_eventShowInterstitial.CallbackResult != null)
+					Instance.m_closeInterstitial = true;
+					if(Instance.m_eventShowInterstitial != null && Instance.m_eventShowInterstitial.CallbackResult != null)
 					{
-						SingletonDontDestroy<Advertising>.Instance.m_eventShowInterstitial.CallbackResult(new EventResult(EventTypes.Finished, e.Advertising));
+						Instance.m_eventShowInterstitial.CallbackResult(new EventResult(EventTypes.Finished, e.Advertising));
 					}
 					break;
 				case EventTypes.Closed:
-					SingletonDontDestroy<Advertising>.Instance.m_closeInterstitial = true;
-					if(SingletonDontDestroy<Advertising>.Instance.m_eventShowInterstitial != null && SingletonDontDestroy<Advertising>.Instance.m_eventShowInterstitial.CallbackResult != null)
+					Instance.m_closeInterstitial = true;
+					if(Instance.m_eventShowInterstitial != null && Instance.m_eventShowInterstitial.CallbackResult != null)
 					{
-						SingletonDontDestroy<Advertising>.Instance.m_eventShowInterstitial.CallbackResult(new EventResult(EventTypes.Closed, e.Advertising));
+						Instance.m_eventShowInterstitial.CallbackResult(new EventResult(EventTypes.Closed, e.Advertising));
 					}
 					break;
 				}
@@ -75,42 +75,42 @@ namespace Plugin
 				switch(e.EventType)
 				{
 				case EventTypes.FetchSuccess:
-					if(SingletonDontDestroy<Advertising>.Instance.m_eventShowInterstitial != null && SingletonDontDestroy<Advertising>.Instance.m_eventShowInterstitial.CallbackResult != null)
+					if(Instance.m_eventShowInterstitial != null && Instance.m_eventShowInterstitial.CallbackResult != null)
 					{
-						SingletonDontDestroy<Advertising>.Instance.m_eventShowInterstitial.CallbackResult(new EventResult(EventTypes.FetchSuccess, e.Advertising));
+						Instance.m_eventShowInterstitial.CallbackResult(new EventResult(EventTypes.FetchSuccess, e.Advertising));
 					}
 					break;
 				case EventTypes.Failed:
-					if(SingletonDontDestroy<Advertising>.Instance.m_eventShowInterstitial != null && SingletonDontDestroy<Advertising>.Instance.m_eventShowInterstitial.CallbackResult != null)
+					if(Instance.m_eventShowInterstitial != null && Instance.m_eventShowInterstitial.CallbackResult != null)
 					{
-						SingletonDontDestroy<Advertising>.Instance.m_eventShowInterstitial.CallbackResult(new EventResult(EventTypes.Failed, e.Advertising));
+						Instance.m_eventShowInterstitial.CallbackResult(new EventResult(EventTypes.Failed, e.Advertising));
 					}
 					Application.Quit();
 					break;
 				case EventTypes.Opened:
-					if(SingletonDontDestroy<Advertising>.Instance.m_eventShowInterstitial != null && SingletonDontDestroy<Advertising>.Instance.m_eventShowInterstitial.CallbackResult != null)
+					if(Instance.m_eventShowInterstitial != null && Instance.m_eventShowInterstitial.CallbackResult != null)
 					{
-						SingletonDontDestroy<Advertising>.Instance.m_eventShowInterstitial.CallbackResult(new EventResult(EventTypes.Opened, e.Advertising));
+						Instance.m_eventShowInterstitial.CallbackResult(new EventResult(EventTypes.Opened, e.Advertising));
 					}
 					break;
 				case EventTypes.Skipped:
-					if(SingletonDontDestroy<Advertising>.Instance.m_eventShowInterstitial != null && SingletonDontDestroy<Advertising>.Instance.m_eventShowInterstitial.CallbackResult != null)
+					if(Instance.m_eventShowInterstitial != null && Instance.m_eventShowInterstitial.CallbackResult != null)
 					{
-						SingletonDontDestroy<Advertising>.Instance.m_eventShowInterstitial.CallbackResult(new EventResult(EventTypes.Skipped, e.Advertising));
+						Instance.m_eventShowInterstitial.CallbackResult(new EventResult(EventTypes.Skipped, e.Advertising));
 					}
 					Application.Quit();
 					break;
 				case EventTypes.Finished:
-					if(SingletonDontDestroy<Advertising>.Instance.m_eventShowInterstitial != null && SingletonDontDestroy<Advertising>.Instance.m_eventShowInterstitial.CallbackResult != null)
+					if(Instance.m_eventShowInterstitial != null && Instance.m_eventShowInterstitial.CallbackResult != null)
 					{
-						SingletonDontDestroy<Advertising>.Instance.m_eventShowInterstitial.CallbackResult(new EventResult(EventTypes.Finished, e.Advertising));
+						Instance.m_eventShowInterstitial.CallbackResult(new EventResult(EventTypes.Finished, e.Advertising));
 					}
 					Application.Quit();
 					break;
 				case EventTypes.Closed:
-					if(SingletonDontDestroy<Advertising>.Instance.m_eventShowInterstitial != null && SingletonDontDestroy<Advertising>.Instance.m_eventShowInterstitial.CallbackResult != null)
+					if(Instance.m_eventShowInterstitial != null && Instance.m_eventShowInterstitial.CallbackResult != null)
 					{
-						SingletonDontDestroy<Advertising>.Instance.m_eventShowInterstitial.CallbackResult(new EventResult(EventTypes.Closed, e.Advertising));
+						Instance.m_eventShowInterstitial.CallbackResult(new EventResult(EventTypes.Closed, e.Advertising));
 					}
 					Application.Quit();
 					break;
@@ -128,33 +128,33 @@ namespace Plugin
 				switch(e.EventType)
 				{
 				case EventTypes.FetchSuccess:
-					SingletonDontDestroy<Advertising>.Instance.FethVideo();
+					Instance.FethVideo();
 					break;
 				case EventTypes.Failed:
-					SingletonDontDestroy<Advertising>.Instance.NextVideo();
+					Instance.NextVideo();
 					break;
 				case EventTypes.Opened:
-					if(SingletonDontDestroy<Advertising>.Instance.m_eventShowVideo != null && SingletonDontDestroy<Advertising>.Instance.m_eventShowVideo.CallbackResult != null)
+					if(Instance.m_eventShowVideo != null && Instance.m_eventShowVideo.CallbackResult != null)
 					{
-						SingletonDontDestroy<Advertising>.Instance.m_eventShowVideo.CallbackResult(new EventResult(EventTypes.Opened, e.Advertising));
+						Instance.m_eventShowVideo.CallbackResult(new EventResult(EventTypes.Opened, e.Advertising));
 					}
 					break;
 				case EventTypes.Skipped:
-					if(SingletonDontDestroy<Advertising>.Instance.m_eventShowVideo != null && SingletonDontDestroy<Advertising>.Instance.m_eventShowVideo.CallbackResult != null)
+					if(Instance.m_eventShowVideo != null && Instance.m_eventShowVideo.CallbackResult != null)
 					{
-						SingletonDontDestroy<Advertising>.Instance.m_eventShowVideo.CallbackResult(new EventResult(EventTypes.Skipped, e.Advertising));
+						Instance.m_eventShowVideo.CallbackResult(new EventResult(EventTypes.Skipped, e.Advertising));
 					}
 					break;
 				case EventTypes.Finished:
-					if(SingletonDontDestroy<Advertising>.Instance.m_eventShowVideo != null && SingletonDontDestroy<Advertising>.Instance.m_eventShowVideo.CallbackResult != null)
+					if(Instance.m_eventShowVideo != null && Instance.m_eventShowVideo.CallbackResult != null)
 					{
-						SingletonDontDestroy<Advertising>.Instance.m_eventShowVideo.CallbackResult(new EventResult(EventTypes.Finished, e.Advertising));
+						Instance.m_eventShowVideo.CallbackResult(new EventResult(EventTypes.Finished, e.Advertising));
 					}
 					break;
 				case EventTypes.Closed:
-					if(SingletonDontDestroy<Advertising>.Instance.m_eventShowVideo != null && SingletonDontDestroy<Advertising>.Instance.m_eventShowVideo.CallbackResult != null)
+					if(Instance.m_eventShowVideo != null && Instance.m_eventShowVideo.CallbackResult != null)
 					{
-						SingletonDontDestroy<Advertising>.Instance.m_eventShowVideo.CallbackResult(new EventResult(EventTypes.Closed, e.Advertising));
+						Instance.m_eventShowVideo.CallbackResult(new EventResult(EventTypes.Closed, e.Advertising));
 					}
 					break;
 				}
@@ -560,15 +560,15 @@ namespace Plugin
 						//Configuracio  para el ID Facebook Audience.
 						if(priority.ContainsKey("FBID") && priority["FBID"] != null && (string)priority["FBID"] != string.Empty)
 						{
-							SingletonDontDestroy<AdvertisingAudienceNetwork>.Instance.Actived = true;
-							SingletonDontDestroy<AdvertisingAudienceNetwork>.Instance.AudienceNetworkPlacementId = (string) priority["FBID"];
-							SingletonDontDestroy<AdvertisingAudienceNetwork>.Instance.EnabledInterstitial = true;
-							SingletonDontDestroy<AdvertisingAudienceNetwork>.Instance.Initializate(EventInterstitialPriority);
-							if(SingletonDontDestroy<AdvertisingAudienceNetwork>.Instance.Actived && 
-							   SingletonDontDestroy<AdvertisingAudienceNetwork>.Instance.EnabledInterstitial && 
-							   SingletonDontDestroy<AdvertisingAudienceNetwork>.Instance.isInitializer())
+							AdvertisingAudienceNetwork.Instance.Actived = true;
+							AdvertisingAudienceNetwork.Instance.AudienceNetworkPlacementId = (string) priority["FBID"];
+							AdvertisingAudienceNetwork.Instance.EnabledInterstitial = true;
+							AdvertisingAudienceNetwork.Instance.Initializate(EventInterstitialPriority);
+							if(AdvertisingAudienceNetwork.Instance.Actived && 
+							   AdvertisingAudienceNetwork.Instance.EnabledInterstitial && 
+							   AdvertisingAudienceNetwork.Instance.isInitializer())
 							{
-								m_advertisingsInterstitial[SingletonDontDestroy<AdvertisingAudienceNetwork>.Instance.Id] = SingletonDontDestroy<AdvertisingAudienceNetwork>.Instance;
+								m_advertisingsInterstitial[AdvertisingAudienceNetwork.Instance.Id] = AdvertisingAudienceNetwork.Instance;
 							}
 						}
 					}
@@ -1284,15 +1284,15 @@ namespace Plugin
 		//Si esta conectado el dispositivo.
 		private bool isConnectedNetworkAndType(out int type)
 		{
-			NetworkInfo networkInfo = global::Plugin.Utility.Connectivity.getActiveNetworkInfo();
+			NetworkInfo networkInfo = Connectivity.getActiveNetworkInfo();
 			// Type 0 is used when no active network info exists. A later valid type reads as a
 			// change.
 			type = (networkInfo != null) ? networkInfo.getType() : 0;
-			return global::Plugin.Utility.Connectivity.isNetworkConnected();
+			return Connectivity.isNetworkConnected();
 		}
 		private bool isConnectedNetwork()
 		{
-			return global::Plugin.Utility.Connectivity.isNetworkConnected();
+			return Connectivity.isNetworkConnected();
 		}
 		//*************************** Implementation Methods ***************************
 	}
