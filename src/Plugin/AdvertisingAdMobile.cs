@@ -374,10 +374,7 @@ namespace Plugin
 		{
 			if (sizeBanner.IsSmartBanner)
 			{
-				float deviceHeight = Screen.height;
-				float deviceWidth = Screen.width;
-				float landscapeHeight = (deviceHeight <= 400 ? 32 : (deviceHeight <= 720 ? 50 : 90));
-				return (int)landscapeHeight;
+				return (Screen.height <= 400 ? 32 : (Screen.height <= 720 ? 50 : 90));
 			}
 			// Without a banner the height is 0, so padding collapses.
 			if (m_banner != null) {
