@@ -45,7 +45,7 @@ namespace Plugin {
 
 				// Runs only at or above this SDK level; values defaults to all zero, so it never
 				// passes without explicit values.
-				if(Build.VERSION.SDK_INIT >= build){
+				if(Build.VERSION.SDK_INT >= build){
 					if(UnityEngine.Random.value < values[0]){
 						if(UnityEngine.Random.value < values[1]){
 							if(UnityEngine.Random.value < values[2]){
