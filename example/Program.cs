@@ -25,7 +25,6 @@ static class Program
 		// The device: a phone, online.
 		Screen.width = 480;
 		Screen.height = 800;
-		Screen.dpi = 160;
 		SystemInfo.operatingSystem = "Android OS 6.0.1 / API-23 (MMB29M)";
 		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		buildScene(url);

@@ -255,17 +255,17 @@ public class AdvertisingTests : Scene
 		Test t = test();
 		Host.Step();
 		Assert.True(a.isShowBanner(Advertising.ADMOBILE));
-		Assert.Equal(50, UnityPlayerResizable.PaddingPxBottom);
+		Assert.Equal(50, UnityPlayerResizable.PaddingDpBottom);
 		t.ShowOrHideBannerAdMobile();
 		Assert.False(a.isShowBanner(Advertising.ADMOBILE));
-		Assert.Equal(0, UnityPlayerResizable.PaddingPxBottom);
+		Assert.Equal(0, UnityPlayerResizable.PaddingDpBottom);
 		t.ShowOrHideBannerAdMobile();
-		Assert.Equal(50, UnityPlayerResizable.PaddingPxBottom);
+		Assert.Equal(50, UnityPlayerResizable.PaddingDpBottom);
 		a.ShowBanner(Advertising.ADMOBILE);
 		Assert.True(a.isShowBanner(Advertising.ADMOBILE));
 		Host.send(a.GetComponent<AdvertisingAdMobile>(), "AdFailedToLoadBanner", null, new GoogleMobileAds.Api.AdFailedToLoadEventArgs());
 		a.HideBanner(Advertising.ADMOBILE);
-		Assert.Equal(0, UnityPlayerResizable.PaddingPxBottom);
+		Assert.Equal(0, UnityPlayerResizable.PaddingDpBottom);
 	}
 
 	// Job 10
@@ -530,9 +530,9 @@ public class AdvertisingTests : Scene
 		});
 		Assert.True(a.ConfigurateBanner(Advertising.ADMOBILE));
 		a.ShowBanner(Advertising.ADMOBILE);
-		Assert.Equal((top, bottom), (UnityPlayerResizable.PaddingDpTop, UnityPlayerResizable.PaddingPxBottom));
+		Assert.Equal((top, bottom), (UnityPlayerResizable.PaddingDpTop, UnityPlayerResizable.PaddingDpBottom));
 		a.HideBanner(Advertising.ADMOBILE);
-		Assert.Equal((0, 0), (UnityPlayerResizable.PaddingDpTop, UnityPlayerResizable.PaddingPxBottom));
+		Assert.Equal((0, 0), (UnityPlayerResizable.PaddingDpTop, UnityPlayerResizable.PaddingDpBottom));
 	}
 
 	[Fact]

@@ -23,7 +23,6 @@ public abstract class Scene : IDisposable
 		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		Screen.width = 480;
 		Screen.height = 800;
-		Screen.dpi = 160;
 		SystemInfo.operatingSystem = "Android OS 6.0.1 / API-23 (MMB29M)";
 		Advertising.OnNetworkConnected = null;
 		Advertising.OnNetworkDisconnected = null;

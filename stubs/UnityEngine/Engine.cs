@@ -55,7 +55,6 @@ namespace UnityEngine
 	{
 		public static int width;
 		public static int height;
-		public static float dpi;
 	}
 
 	public static class SystemInfo

@@ -35,10 +35,6 @@ namespace Plugin.Unity {
 			get { return m_bottom; }
 		}
 
-		public static int PaddingPxBottom {
-			get { return (int)(m_bottom * Screen.dpi / 160); }
-		}
-
 	}
 
 }
