@@ -9,7 +9,7 @@ using Plugin.Unity;
 using UnityEngine;
 using Xunit;
 
-// Jobs 1-10: the ad manager, its networks, the web service and tracking, played as a scene.
+// The ad manager, its networks, the web service and tracking, played as a scene.
 public class AdvertisingTests : Scene
 {
 	private static readonly (string, string)[] m_shows = {
@@ -105,7 +105,6 @@ public class AdvertisingTests : Scene
 		return logged.Split(text).Length - 1;
 	}
 
-	// Job 1
 	[Fact]
 	public void StartUpFilesTheNetworksAndTheFirstConnectFetchesAndAsksPriority()
 	{
@@ -123,11 +122,10 @@ public class AdvertisingTests : Scene
 		Host.Run(0.1f);
 		Assert.Equal(1, connected);
 		Assert.NotNull(a.getAdvertising(Advertising.ADMOBILE));
-		Assert.True(a.isAvailableInterstitial(3) && a.isAvailableInterstitial(6) && a.isAvailableInterstitial(1));
+		Assert.True(a.isAvailableInterstitial(Advertising.ADMOBILE) && a.isAvailableInterstitial(Advertising.STARTAPP) && a.isAvailableInterstitial(Advertising.FACEBOOK));
 		Assert.Contains("GET /priority?version=2 -> 200", logged);
 	}
 
-	// Job 2
 	[Fact]
 	public void PrioritySettingsComeFromTheWebService()
 	{
@@ -140,7 +138,6 @@ public class AdvertisingTests : Scene
 		Assert.Equal(new[] { 7 }, a.priorityVideo);
 	}
 
-	// Job 3
 	[Fact]
 	public void PriorityInterstitialWaitsForTheWebServiceAndShowsOnTheThirdCall()
 	{
@@ -157,7 +154,6 @@ public class AdvertisingTests : Scene
 		Assert.Contains("EventTypes.Closed        id(6)", logged);
 	}
 
-	// Job 4
 	[Fact]
 	public void StartAndExitInterstitialsComeFromTheType1List()
 	{
@@ -170,7 +166,6 @@ public class AdvertisingTests : Scene
 		Assert.Equal("Opened Skipped Closed", events);
 	}
 
-	// Job 5
 	[Theory]
 	[InlineData("6", true, "6")]
 	[InlineData("6", false, "")]
@@ -188,7 +183,6 @@ public class AdvertisingTests : Scene
 		Assert.Equal(shown, shows());
 	}
 
-	// Job 6
 	[Fact]
 	public void PriorityVideoMovesToTheNextNetworkAfterFailed()
 	{
@@ -202,7 +196,6 @@ public class AdvertisingTests : Scene
 		Assert.Equal("7 5", shows());
 	}
 
-	// Job 7
 	[Fact]
 	public void ShowOrFetchOnOneNetwork()
 	{
@@ -227,7 +220,7 @@ public class AdvertisingTests : Scene
 		Assert.Equal("FetchSuccess", events);
 	}
 
-	// Job 8: started offline, nothing fetched.
+	// Started offline, nothing fetched.
 	[Fact]
 	public void CancelInterstitialDropsAShowWaitingForItsFetch()
 	{
@@ -242,7 +235,6 @@ public class AdvertisingTests : Scene
 		Assert.Equal("", events + shows());
 	}
 
-	// Job 9
 	[Fact]
 	public void BannerShowsOnConnectAndTogglesWithItsPadding()
 	{
@@ -268,7 +260,6 @@ public class AdvertisingTests : Scene
 		Assert.Equal(0, UnityPlayerResizable.PaddingDpBottom);
 	}
 
-	// Job 10
 	[Fact]
 	public void TrackingCodesStartSupersonicAndReportToTheWebService()
 	{

@@ -6,7 +6,7 @@ using Plugin;
 using UnityEngine;
 using Xunit;
 
-// Jobs 11-20: analytics, Facebook, the login-state views, the monster, the stand, the viewport and the Android context.
+// Analytics, Facebook, the login-state views, the monster, the stand, the viewport and the Android context.
 public class PluginTests : Scene
 {
 	const string PAGE = "1234567890";
@@ -132,7 +132,7 @@ public class PluginTests : Scene
 	}
 
 	[Fact]
-	public void Job11_Flurry()
+	public void FlurryLogsTheInitialViewAndEachEvent()
 	{
 		build("Analytics", g => {
 			AnalyticsFlurry f = g.AddComponent<AnalyticsFlurry>();
@@ -147,7 +147,7 @@ public class PluginTests : Scene
 	}
 
 	[Fact]
-	public void Job12_Google()
+	public void GoogleAnalyticsSendsTheInitialScreenAndEachHit()
 	{
 		build("Analytics", g => {
 			AnalyticsGoogle a = g.AddComponent<AnalyticsGoogle>();
@@ -177,7 +177,7 @@ public class PluginTests : Scene
 	}
 
 	[Fact]
-	public void Job13_FacebookSignIn()
+	public void FacebookSignInAsksTheReadOrThePublishPermissions()
 	{
 		SocialFacebook s = social(true);
 		Assert.True(s.isInitializer());
@@ -239,7 +239,7 @@ public class PluginTests : Scene
 	}
 
 	[Fact]
-	public void Job14_FacebookPageLike()
+	public void FacebookPageLikeIsCheckedWhenThePlayerComesBack()
 	{
 		SocialFacebook s = social();
 		s.Login(null);
@@ -271,7 +271,7 @@ public class PluginTests : Scene
 	}
 
 	[Fact]
-	public void Job15_LoginStateViews()
+	public void LoginStateViewsFollowTheSignIn()
 	{
 		social();
 		GameObject signedIn = build("LoggedIn", g => g.AddComponent<OnEnabledLoginFacebook>());
@@ -300,7 +300,7 @@ public class PluginTests : Scene
 	}
 
 	[Fact]
-	public void Job16_MonsterPatrol()
+	public void MonsterPatrolsAndTurnsAtAMarker()
 	{
 		GameObject m = monster(2);
 		GameObject a = marker("MarkerA");
@@ -349,7 +349,7 @@ public class PluginTests : Scene
 	}
 
 	[Fact]
-	public void Job17_MonsterLook()
+	public void MonsterLooksIdleOrMovingByItsVelocity()
 	{
 		GameObject m = monster();
 		GameObject sprite = look(m);
@@ -375,7 +375,7 @@ public class PluginTests : Scene
 	}
 
 	[Fact]
-	public void Job18_StandWakesBodiesWhenItMoves()
+	public void StandWakesBodiesWhenItMoves()
 	{
 		Rigidbody body = sleeper();
 		Rigidbody s = stand(body);
@@ -402,7 +402,7 @@ public class PluginTests : Scene
 	}
 
 	[Fact]
-	public void Job19_ViewportCamera()
+	public void ViewportCameraFitsBetweenItsCorners()
 	{
 		UIViewport v = viewport(new Vector3(48, 720, 0), new Vector3(288, 80, 0), 2);
 		Host.Step();
@@ -427,7 +427,7 @@ public class PluginTests : Scene
 	}
 
 	[Fact]
-	public void Job20_AndroidContextNullOnThisPlatform()
+	public void AndroidContextNullOnThisPlatform()
 	{
 		Plugin.Plugin plugin = Plugin.Plugin.Instance;
 		Assert.Same(plugin, Plugin.Plugin.Instance);
