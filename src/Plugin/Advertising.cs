@@ -25,8 +25,8 @@ namespace Plugin
 				{
 				case EventTypes.FetchSuccess:
 					// FetchSuccess releases WaitFetchInterstitial. Until some network reports a
-					// fetch, RoutineShowInterstital stays parked there.
-					Instance.FethInterstitial();
+					// fetch, RoutineShowInterstitial stays parked there.
+					Instance.FetchedInterstitial();
 					break;
 				case EventTypes.Failed:
 					// Failed releases WaitNextInterstitial, so the loop moves on to the next Id in
@@ -119,7 +119,7 @@ namespace Plugin
 		};
 
 		/// <summary>
-		/// Mirror of EventInterstitialPriority for video. FetchSuccess sets m_fethVideo and Failed
+		/// Mirror of EventInterstitialPriority for video. FetchSuccess sets m_fetchedVideo and Failed
 		/// releases WaitNextVideo.
 		/// </summary>
 		private AdvertisingEvent EventVideoPriority = new AdvertisingEvent() {
@@ -128,7 +128,7 @@ namespace Plugin
 				switch(e.EventType)
 				{
 				case EventTypes.FetchSuccess:
-					Instance.FethVideo();
+					Instance.FetchedVideo();
 					break;
 				case EventTypes.Failed:
 					Instance.NextVideo();
@@ -221,7 +221,7 @@ namespace Plugin
 		[Multiline(20)]
 		public string requestPriority = string.Empty;
 
-		private static readonly string ADVERTISING_CURRENT_PRIORITY_INTERSTITAL = "Advertising_current_interstital_priority";
+		private static readonly string ADVERTISING_CURRENT_PRIORITY_INTERSTITIAL = "Advertising_current_interstital_priority";
 		private static readonly string ADVERTISING_CURRENT_PRIORITY_VIDEO = "Advertising_current_video_priority";
 
 		private int m_frequencyInterstitial;
@@ -235,7 +235,7 @@ namespace Plugin
 		{
 			set
 			{
-				PlayerPrefs.SetInt(ADVERTISING_CURRENT_PRIORITY_INTERSTITAL, value);
+				PlayerPrefs.SetInt(ADVERTISING_CURRENT_PRIORITY_INTERSTITIAL, value);
 				PlayerPrefs.Save();
 			}
 			
@@ -243,13 +243,13 @@ namespace Plugin
 			{
 				// On first read, the key is created with 0 and saved, so rotation starts at the
 				// head of the list.
-				if (!PlayerPrefs.HasKey(ADVERTISING_CURRENT_PRIORITY_INTERSTITAL)) 
+				if (!PlayerPrefs.HasKey(ADVERTISING_CURRENT_PRIORITY_INTERSTITIAL)) 
 				{
-					PlayerPrefs.SetInt(ADVERTISING_CURRENT_PRIORITY_INTERSTITAL, 0);
+					PlayerPrefs.SetInt(ADVERTISING_CURRENT_PRIORITY_INTERSTITIAL, 0);
 					PlayerPrefs.Save();
 				}
 				
-				return PlayerPrefs.GetInt(ADVERTISING_CURRENT_PRIORITY_INTERSTITAL);
+				return PlayerPrefs.GetInt(ADVERTISING_CURRENT_PRIORITY_INTERSTITIAL);
 			}
 		}
 
@@ -327,16 +327,16 @@ namespace Plugin
 		/// Set on the first FetchSuccess and never cleared here. After that, WaitFetchInterstitial
 		/// returns at once.
 		/// </summary>
-		private bool m_fethInterstitial = false;
+		private bool m_fetchedInterstitial = false;
 		private bool m_nextInterstitial = false;
 		private bool m_closeInterstitial = false;
 		/// <summary>
 		/// True only while a show routine is parked in WaitFetchInterstitial. CancelInterstitial
 		/// acts only during that window.
 		/// </summary>
-		private bool m_isWaitFechInterstitial = false;
+		private bool m_isWaitFetchInterstitial = false;
 
-		private bool m_fethVideo = false;
+		private bool m_fetchedVideo = false;
 		private bool m_nextVideo = false;
 
 		[Header ("Configuration debug:")]
@@ -609,7 +609,7 @@ namespace Plugin
 				// Replaces any earlier caller listener. Overlapping shows all report to the most
 				// recent caller.
 				m_eventShowInterstitial = events;
-				StartCoroutine(RoutineShowInterstital(EventInterstitialPriority, 1));
+				StartCoroutine(RoutineShowInterstitial(EventInterstitialPriority, 1));
 		
 		}
 		
@@ -617,7 +617,7 @@ namespace Plugin
 		{
 			Debug.Log("ShowInterstitialOut");
 			m_eventShowInterstitial = events;
-			StartCoroutine(RoutineShowInterstital(EventInterstitialPriority, 1));
+			StartCoroutine(RoutineShowInterstitial(EventInterstitialPriority, 1));
 		}
 		
 		public void ShowInterstitialOutAndQuit(AdvertisingEvent events = null)
@@ -627,7 +627,7 @@ namespace Plugin
 			// Without a connection, the app quits right away rather than waiting on an ad.
 			if(isConnectedNetwork())
 			{
-				StartCoroutine(RoutineShowInterstital(EventInterstitialOutAndQuit, 1));
+				StartCoroutine(RoutineShowInterstitial(EventInterstitialOutAndQuit, 1));
 			}
 			else
 			{
@@ -644,7 +644,7 @@ namespace Plugin
 					m_frequencyInterstitial ++;
 					if(m_frequencyInterstitial >= frequencyInterstitial)
 					{
-						StartCoroutine(RoutineShowInterstital(EventInterstitialPriority, 0));
+						StartCoroutine(RoutineShowInterstitial(EventInterstitialPriority, 0));
 						m_frequencyInterstitial = 0;
 					}
 					else
@@ -657,16 +657,16 @@ namespace Plugin
 		//un posible API para no mostrar el interstitual una vez existe el fecth.
 		public void CancelInterstitial()
 		{
-			if(!m_isWaitFechInterstitial)
+			if(!m_isWaitFetchInterstitial)
 			return;
 			
 			m_cancel = true;
 			// Releases WaitFetchInterstitial so the parked routine sees m_cancel, clears it and
 			// shows nothing.
-			FethInterstitial();
+			FetchedInterstitial();
 		}
 
-		private IEnumerator RoutineShowInterstital(AdvertisingEvent listener, int type)
+		private IEnumerator RoutineShowInterstitial(AdvertisingEvent listener, int type)
 		{
 			// Order matters: the priority lists may still be replaced by the web service, so the
 			// routine waits for that before reading them.
@@ -772,12 +772,12 @@ namespace Plugin
 		
 		private IEnumerator WaitFetchInterstitial()
 		{
-			m_isWaitFechInterstitial = true;
-			while(!m_fethInterstitial)
+			m_isWaitFetchInterstitial = true;
+			while(!m_fetchedInterstitial)
 			{
 				yield return 0;
 			}
-			m_isWaitFechInterstitial = false;
+			m_isWaitFetchInterstitial = false;
 		}
 		
 		private void NextInterstitial()
@@ -785,9 +785,9 @@ namespace Plugin
 			m_nextInterstitial = true;
 		}
 		
-		private void FethInterstitial()
+		private void FetchedInterstitial()
 		{
-			m_fethInterstitial = true;
+			m_fetchedInterstitial = true;
 		}
 
 		private IEnumerator WaitNextVideo()
@@ -804,9 +804,9 @@ namespace Plugin
 			m_nextVideo = true;
 		}
 		
-		private void FethVideo()
+		private void FetchedVideo()
 		{
-			m_fethVideo = true;
+			m_fetchedVideo = true;
 		}
 
 		//Muestra la publicidad Video por prioridad de que Publicidad.
