@@ -8,7 +8,7 @@ public class Test : MonoBehaviour {
     /// apart only by Id. Every case reads e.Advertising.Id, so e.Advertising must be non-null for
     /// each listed event type.
     /// </summary>
-    private AdvertisingEvent EventInterstitinal = new AdvertisingEvent() 
+    private AdvertisingEvent EventInterstitial = new AdvertisingEvent() 
     { 
         CallbackResult = e =>
         {
@@ -86,52 +86,52 @@ public class Test : MonoBehaviour {
 	public void ShowInterestinal()
 	{
         // Advertising picks the network by its priority order; no network is named here.
-        Advertising.Instance.ShowInterstitialPriority(EventInterstitinal);
+        Advertising.Instance.ShowInterstitialPriority(EventInterstitial);
 	}
 
     public void ShowInterestinalAdModile()
     {
-        Advertising.Instance.ShowInterstitial(EventInterstitinal, Advertising.ADMOBILE);
+        Advertising.Instance.ShowInterstitial(EventInterstitial, Advertising.ADMOBILE);
     }
 
     public void ShowInterestinalHeyzap()
     {
-        Advertising.Instance.ShowInterstitial(EventInterstitinal, Advertising.HEYZAP);
+        Advertising.Instance.ShowInterstitial(EventInterstitial, Advertising.HEYZAP);
     }
 
     public void ShowVideoHeyzap()
     {
-        Advertising.Instance.ShowVideo(EventInterstitinal, Advertising.HEYZAP);
+        Advertising.Instance.ShowVideo(EventInterstitial, Advertising.HEYZAP);
     }
 
     public void ShowVideoAdColony()
     {
-        Advertising.Instance.ShowVideo(EventInterstitinal, Advertising.ADCOLONY);
+        Advertising.Instance.ShowVideo(EventInterstitial, Advertising.ADCOLONY);
     }
 
     public void ShowInterestinalUntityAds()
     {
-        Advertising.Instance.ShowInterstitial(EventInterstitinal, Advertising.UNITYADS);
+        Advertising.Instance.ShowInterstitial(EventInterstitial, Advertising.UNITYADS);
     }
 
     public void ShowInterestinalAppLovin()
     {
-        Advertising.Instance.ShowInterstitial(EventInterstitinal, Advertising.APPLOVIN);
+        Advertising.Instance.ShowInterstitial(EventInterstitial, Advertising.APPLOVIN);
     }
 
     public void ShowVideoAppLovin()
     {
-        Advertising.Instance.ShowVideo(EventInterstitinal, Advertising.APPLOVIN);
+        Advertising.Instance.ShowVideo(EventInterstitial, Advertising.APPLOVIN);
     }
 
     public void ShowInterestinalStartApp()
     {
-        Advertising.Instance.ShowInterstitial(EventInterstitinal, Advertising.STARTAPP);
+        Advertising.Instance.ShowInterstitial(EventInterstitial, Advertising.STARTAPP);
     }
 
     public void ShowInterestinalFacebook()
     {
-        Advertising.Instance.ShowInterstitial(EventInterstitinal, Advertising.FACEBOOK);
+        Advertising.Instance.ShowInterstitial(EventInterstitial, Advertising.FACEBOOK);
     }
 
     public void ShowInterestinalVungle()
@@ -144,7 +144,7 @@ public class Test : MonoBehaviour {
 
     public void ShowOfferwall()
     {
-        Advertising.Instance.ShowInterstitial(EventInterstitinal, Advertising.OFFERWALL);
+        Advertising.Instance.ShowInterstitial(EventInterstitial, Advertising.OFFERWALL);
     }
 
 	public void ShowInterstitalAndQuit() 

@@ -120,7 +120,7 @@ namespace Plugin
 				// Turning interstitials on after start builds the ad on the spot, but only once
 				// and only when the network is already initialised.
 				if (actived && enabledInterstitial && m_initializer && m_interstitial == null) {
-					InitializateInterestinal();
+					InitializateInterstitial();
 				}
 			}
 		}
@@ -158,7 +158,7 @@ namespace Plugin
 				// overlap code read it.
 				m_initializer = true;
 				if(enabledInterstitial) {
-					InitializateInterestinal();
+					InitializateInterstitial();
 				}
 				if(showBannerInStart) {
 					automaticShowBanner();
@@ -166,9 +166,9 @@ namespace Plugin
 			}
 		}
 
-		// Interestinal:
+		// Interstitial:
 
-		protected void InitializateInterestinal()
+		protected void InitializateInterstitial()
 		{
 			m_interstitial = new InterstitialAd(AdMobileInterstitialId);
 			m_interstitial.OnAdOpening += AdOpenedInterstitial;
@@ -389,7 +389,7 @@ namespace Plugin
 		/* ******************************************************************/
 		/* ////////////////////////////////////////////////////////////////// */
 
-		// Interestinal:
+		// Interstitial:
 
 		protected void AdOpenedInterstitial(object sender, System.EventArgs args)
 		{

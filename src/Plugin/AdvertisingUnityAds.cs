@@ -56,7 +56,7 @@ namespace Plugin {
 	
 		private bool m_initializer;
 		private AdvertisingEvent m_eventAdvertising;
-		private AdvertisingEvent m_eventInterestitial;
+		private AdvertisingEvent m_eventInterstitial;
 		private AdvertisingEvent m_eventVideo;
 		
 		//ADVERTISING
@@ -91,7 +91,7 @@ namespace Plugin {
 		public bool ShowInterstitial (AdvertisingEvent e = null) {
 			
 			if (e != null) {
-				m_eventInterestitial = e;
+				m_eventInterstitial = e;
 			}
 
 			if (isAvailableInterstitial ()) {
@@ -102,18 +102,18 @@ namespace Plugin {
 
 						// The listener is read when the ad ends, so a newer event passed in the
 						// meantime gets this result.
-						if ( m_eventInterestitial != null && m_eventInterestitial.CallbackResult!=null) {
+						if ( m_eventInterstitial != null && m_eventInterstitial.CallbackResult!=null) {
 
 							switch (result) {
 
 								case ShowResult.Failed:
-									m_eventInterestitial.CallbackResult (new EventResult (EventTypes.Failed, this));
+									m_eventInterstitial.CallbackResult (new EventResult (EventTypes.Failed, this));
 									break;
 								case ShowResult.Finished:
-									m_eventInterestitial.CallbackResult (new EventResult (EventTypes.Finished, this));
+									m_eventInterstitial.CallbackResult (new EventResult (EventTypes.Finished, this));
 									break;
 								case ShowResult.Skipped:
-									m_eventInterestitial.CallbackResult (new EventResult (EventTypes.Skipped, this));
+									m_eventInterstitial.CallbackResult (new EventResult (EventTypes.Skipped, this));
 									break;
 
 							}
@@ -125,8 +125,8 @@ namespace Plugin {
 
 				return true;
 				
-			} else if( m_eventInterestitial != null && m_eventInterestitial.CallbackResult!=null) {
-				m_eventInterestitial.CallbackResult (new EventResult (EventTypes.Failed, this));
+			} else if( m_eventInterstitial != null && m_eventInterstitial.CallbackResult!=null) {
+				m_eventInterstitial.CallbackResult (new EventResult (EventTypes.Failed, this));
 			}
 			
 			return false;
@@ -135,13 +135,13 @@ namespace Plugin {
 		public void FetchInterstitial (AdvertisingEvent e = null) {
 			
 			if (e != null) {
-				m_eventInterestitial = e;
+				m_eventInterstitial = e;
 			}
 
 			// Nothing is requested here; Unity Ads caches by itself, so fetch only reports success
 			// when the zone is already ready.
-			if(m_initializer && m_eventInterestitial != null && m_eventInterestitial.CallbackResult!=null && isAvailableInterstitial ()) {
-				m_eventInterestitial.CallbackResult (new EventResult (EventTypes.FetchSuccess, this));
+			if(m_initializer && m_eventInterstitial != null && m_eventInterstitial.CallbackResult!=null && isAvailableInterstitial ()) {
+				m_eventInterstitial.CallbackResult (new EventResult (EventTypes.FetchSuccess, this));
 			}
 			
 		}
