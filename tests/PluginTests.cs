@@ -43,7 +43,7 @@ public class PluginTests : Scene
 
 	static List<bool> login(SocialFacebook s, Answer r) { return answer(s, "LoginResult", "m_loginCallback", r); }
 
-	static List<bool> likes(SocialFacebook s, Answer r) { return answer(s, "resultIsLikePage", "m_chekLikePageCallback", r); }
+	static List<bool> likes(SocialFacebook s, Answer r) { return answer(s, "resultIsLikePage", "m_checkLikePageCallback", r); }
 
 	static GameObject monster(float speed = 1.25f)
 	{

@@ -19,7 +19,7 @@ namespace Plugin {
 
 		private Action<bool> m_loginCallback;
 		private Action<bool> m_likePageCallback;
-		private Action<bool> m_chekLikePageCallback;
+		private Action<bool> m_checkLikePageCallback;
 		private Action<bool> m_scoreCallback;
 		private Action<bool> m_friendScoreCallback;
 		
@@ -217,7 +217,7 @@ namespace Plugin {
 		}
 
 		public void isLikePage (Action<bool> callback) {
-			m_chekLikePageCallback = callback;
+			m_checkLikePageCallback = callback;
 			// Needs the user_likes permission, which is requested by Login and not by
 			// LoginForPublish. Asks for this page alone, so no paging of the likes can hide it.
 			FB.API ("/me/likes/"+pageId,HttpMethod.GET,resultIsLikePage);
@@ -231,9 +231,9 @@ namespace Plugin {
 					Debug.Log ("Social::Facebook::resultIsLikePage()\n Null Response");
 				}
 				
-				if(m_chekLikePageCallback != null){
-					m_chekLikePageCallback(false);
-					m_chekLikePageCallback = null;
+				if(m_checkLikePageCallback != null){
+					m_checkLikePageCallback(false);
+					m_checkLikePageCallback = null;
 				}
 				
 				// Returns early, so the shared clear at the end is not needed on this path.
@@ -246,8 +246,8 @@ namespace Plugin {
 					Debug.Log("Social::Facebook::resultIsLikePage()\nError Response:\n" + result.Error);
 				}
 				
-				if(m_chekLikePageCallback != null){
-					m_chekLikePageCallback(false);
+				if(m_checkLikePageCallback != null){
+					m_checkLikePageCallback(false);
 				}
 				
 			} else if(result.Cancelled) {
@@ -256,8 +256,8 @@ namespace Plugin {
 					Debug.Log ("Social::Facebook::resultIsLikePage()\nCancelled Response:\n" + result.RawResult);
 				}
 				
-				if(m_chekLikePageCallback != null){
-					m_chekLikePageCallback(false);
+				if(m_checkLikePageCallback != null){
+					m_checkLikePageCallback(false);
 				}
 				
 			}else if (!string.IsNullOrEmpty (result.RawResult)) {
@@ -284,9 +284,9 @@ namespace Plugin {
 						// Matched on the page id, not on the name; the cast throws if the id is
 						// not a string.
 						if((string) data["id"] == pageId){
-							if(m_chekLikePageCallback != null){
-								m_chekLikePageCallback(true);
-								m_chekLikePageCallback = null;
+							if(m_checkLikePageCallback != null){
+								m_checkLikePageCallback(true);
+								m_checkLikePageCallback = null;
 							}
 							// Returns early after the callback has already been cleared.
 							return;
@@ -296,8 +296,8 @@ namespace Plugin {
 
 				}
 
-				if(m_chekLikePageCallback != null){
-					m_chekLikePageCallback(false);
+				if(m_checkLikePageCallback != null){
+					m_checkLikePageCallback(false);
 				}
 				
 			} else {
@@ -306,13 +306,13 @@ namespace Plugin {
 					Debug.Log ("Social::Facebook::resultIsLikePage()\nEmpty Response");
 				}
 				
-				if(m_chekLikePageCallback != null){
-					m_chekLikePageCallback(false);
+				if(m_checkLikePageCallback != null){
+					m_checkLikePageCallback(false);
 				}
 				
 			}
 			
-			m_chekLikePageCallback = null;
+			m_checkLikePageCallback = null;
 		}
 		
 		public class User {

@@ -34,7 +34,7 @@ namespace Plugin {
 			this.values = values;
 		}
 	
-		private static readonly string KEY_PEFFIX = "tracking_";
+		private static readonly string KEY_PREFIX = "tracking_";
 		public bool IsTracking ( IAdvertisingTracking tracking ) {
 
 			// Forced runs skip the once-only check and the draws, but still set the flag.
@@ -68,19 +68,19 @@ namespace Plugin {
 		}
 		
 		public void setTrackingInitializate ( IAdvertisingTracking tracking ) {
-			PlayerPrefs.SetInt (KEY_PEFFIX+tracking.TrackingCode, 1);
+			PlayerPrefs.SetInt (KEY_PREFIX+tracking.TrackingCode, 1);
 			PlayerPrefs.Save();
 		}
 		
 		public bool getTrackingInitializate ( IAdvertisingTracking tracking ) {
 
 			// A missing key is written as 0 so later reads find it present.
-			if(PlayerPrefs.HasKey(KEY_PEFFIX+tracking.TrackingCode)==false){
-				PlayerPrefs.SetInt (KEY_PEFFIX+tracking.TrackingCode, 0);
+			if(PlayerPrefs.HasKey(KEY_PREFIX+tracking.TrackingCode)==false){
+				PlayerPrefs.SetInt (KEY_PREFIX+tracking.TrackingCode, 0);
 				PlayerPrefs.Save();
 			}
 
-			return (PlayerPrefs.GetInt (KEY_PEFFIX+tracking.TrackingCode) == 1)?true:false;
+			return (PlayerPrefs.GetInt (KEY_PREFIX+tracking.TrackingCode) == 1)?true:false;
 		}
 		
 	}
