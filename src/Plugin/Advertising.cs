@@ -1011,8 +1011,8 @@ namespace Plugin
 		{
 			if(isSupportBanner(advertisingId))
 			{
-				IAdvertisingBanner advertisingInterstitial = m_advertisingsBanner[advertisingId];
-				return advertisingInterstitial.isConfigurateBanner();
+				IAdvertisingBanner advertisingBanner = m_advertisingsBanner[advertisingId];
+				return advertisingBanner.isConfigurateBanner();
 			}
 			return false;
 		}
@@ -1023,8 +1023,8 @@ namespace Plugin
 			Debug.Log("Advertising::ConfigurateBanner() > '" + advertisingId + "'");
 			if(isSupportBanner(advertisingId))
 			{
-				IAdvertisingBanner advertisingInterstitial = m_advertisingsBanner[advertisingId];
-				return advertisingInterstitial.ConfigurateBanner(events);
+				IAdvertisingBanner advertisingBanner = m_advertisingsBanner[advertisingId];
+				return advertisingBanner.ConfigurateBanner(events);
 			}
 			else
 			{
@@ -1069,19 +1069,19 @@ namespace Plugin
 			{
 				if(isSupportBanner(advertisingId))
 				{
-					IAdvertisingBanner advertisingInterstitial = m_advertisingsBanner[advertisingId];
+					IAdvertisingBanner advertisingBanner = m_advertisingsBanner[advertisingId];
 					//Show
-					if(advertisingInterstitial.isConfigurateBanner() && advertisingInterstitial.isAvailableBanner())
+					if(advertisingBanner.isConfigurateBanner() && advertisingBanner.isAvailableBanner())
 					{
-						advertisingInterstitial.ShowBanner();
+						advertisingBanner.ShowBanner();
 					}
 					//Fech
 					else
 					{
 						Debug.Log("Advertising::ShowBanner() > Not available advertising '" + advertisingId + "'");
-						if(!advertisingInterstitial.DisabledAutomaticFetchBanner)
+						if(!advertisingBanner.DisabledAutomaticFetchBanner)
 						{
-							advertisingInterstitial.FetchBanner();
+							advertisingBanner.FetchBanner();
 						}
 					}
 				}
@@ -1101,10 +1101,10 @@ namespace Plugin
 		{
 			if(isSupportBanner(advertisingId))
 			{
-				IAdvertisingBanner advertisingInterstitial = m_advertisingsBanner[advertisingId];
-				if(advertisingInterstitial.isConfigurateBanner())
+				IAdvertisingBanner advertisingBanner = m_advertisingsBanner[advertisingId];
+				if(advertisingBanner.isConfigurateBanner())
 				{
-					advertisingInterstitial.HideBanner();
+					advertisingBanner.HideBanner();
 				}
 				else
 				{
@@ -1124,11 +1124,11 @@ namespace Plugin
 			{
 				if(isSupportTracking(advertisingId))
 				{
-					IAdvertisingTracking advertisingInterstitial = m_advertisingsTracking[advertisingId];
+					IAdvertisingTracking advertisingTracking = m_advertisingsTracking[advertisingId];
 					// Activates the network before handing over the settings, the same as
 					// web-service tracking setup. Nothing is sent while offline.
-					advertisingInterstitial.Actived = true;
-					advertisingInterstitial.InitializateTracking(tracking);
+					advertisingTracking.Actived = true;
+					advertisingTracking.InitializateTracking(tracking);
 				}
 			}
 		}
